@@ -1,0 +1,41 @@
+using UnityEngine;
+
+/// <summary>
+/// Drives a level's animals one at a time: animals is indexed as SmoothFollow.target, and only the
+/// animal at EasyJoystick.animalNum has its controller enabled, so only it takes the stick.
+/// </summary>
+public class GameManager : MonoBehaviour
+{
+    public static GameManager ins;
+
+    public AnimalsController[] animals;
+
+    void Awake()
+    {
+        ins = this;
+        // Only one region's current level is nonzero. Levels 1 to 3 start at animal 0 and levels 4
+        // to 6 at animal 7, where SmoothFollow's presets line up.
+        int level = Utilz.ins.Jun_CurrLvl + Utilz.ins.Snow_CurrLvl + Utilz.ins.Desert_CurrLvl;
+        EasyJoystick.animalNum = level >= 4 ? 7 : 0;
+        for (int n = 0; n < animals.Length; n++)
+        {
+            animals[n].enabled = n == EasyJoystick.animalNum;
+        }
+    }
+
+    public void ChangingAnimal()
+    {
+        // The last animal keeps the stick.
+        if (EasyJoystick.animalNum + 1 < animals.Length)
+        {
+            animals[EasyJoystick.animalNum].enabled = false;
+            EasyJoystick.animalNum++;
+            animals[EasyJoystick.animalNum].enabled = true;
+        }
+    }
+
+    public void ChangingAnimalUnloading()
+    {
+        ChangingAnimal();
+    }
+}
