@@ -73,7 +73,7 @@ public static class Host
 	static void Level()
 	{
 		Engine.Clear();
-		int number = Utilz.ins.Jun_CurrLvl + Utilz.ins.Snow_CurrLvl + Utilz.ins.Desert_CurrLvl;
+		int number = Utilz.ins.Map_No == 2 ? Utilz.ins.Snow_CurrLvl : Utilz.ins.Map_No == 3 ? Utilz.ins.Desert_CurrLvl : Utilz.ins.Jun_CurrLvl;
 		joystick = new GameObject("JOyStickControl");
 		joystick.AddComponent<EasyJoystick>();
 		wagon = new GameObject("wagon");
@@ -130,7 +130,10 @@ public static class Host
 				break;
 			case "drag":
 			case "dragui":
-				Input.touches = new[] { new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(Number(words[1]), Number(words[2])) } };
+				// An optional count of fingers: the first is dragged, the others rest on the scene.
+				Input.touches = Enumerable.Range(0, words.Length > 3 ? (int)Number(words[3]) : 1).Select(id => id == 0
+					? new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(Number(words[1]), Number(words[2])) }
+					: new Touch { fingerId = id, phase = TouchPhase.Stationary }).ToArray();
 				if (words[0] == "dragui")
 					EventSystem.current.pointersOverUI.Add(0);
 				break;

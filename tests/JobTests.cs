@@ -257,6 +257,19 @@ public class JobTests
 	}
 
 	[Fact]
+	public void LoadAnimals_OnlyTheCurrentRegionsLevelCounts()
+	{
+		Utilz.ins.TotalJungle_Lvl_Unlocked = 5;
+		Menu("Level_Jungle", "Level_Selection_J2");
+		Utilz.ins.Snow_CurrLvl = 1;
+		Utilz.ins.Desert_CurrLvl = 4;
+		Assert.StartsWith("animal 0: trot 0, in the open", Host.Command("wait 2"));
+		for (int n = 0; n < 7; n++)
+			Run("enter boogy1", "wait 0.29");
+		Assert.StartsWith("animal 7:", Host.Command("wait 0.01"));
+	}
+
+	[Fact]
 	public void LoadAnimals_ASecondEntryWithin029sIsIgnored()
 	{
 		Level(1);
@@ -284,6 +297,11 @@ public class JobTests
 	{
 		Assert.Contains("follow camera at (0.00, 0.60, -0.80)", Level(1));
 		Assert.Contains("follow camera at (2.00, 0.51, -0.01)", Run("enter boogy1", "wait 0.29"));
+		// Level 2 goes on from animal 6 (preset kept from 4 and 5) to 7, which has its own.
+		Level(2);
+		for (int n = 0; n < 7; n++)
+			Run("enter boogy1", "wait 0.29");
+		Assert.Contains("animal 7: trot 0, in the open | follow camera at (14.00, 0.34, -0.60)", Host.Command("wait 1"));
 	}
 
 	[Fact]
@@ -293,6 +311,8 @@ public class JobTests
 		Assert.Contains("orbit camera pitch 15, yaw 30", Host.Command("drag 10 5"));
 		Assert.Contains("orbit camera pitch 80, yaw 30", Host.Command("drag 0 -100"));
 		Assert.Contains("orbit camera pitch 80, yaw 30", Host.Command("dragui 10 100"));
+		Assert.Contains("orbit camera pitch 80, yaw 60", Host.Command("drag 10 0 2"));
+		Assert.Contains("orbit camera pitch 80, yaw 60", Host.Command("dragui 10 0 2"));
 	}
 
 	[Fact]

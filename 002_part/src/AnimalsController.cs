@@ -84,10 +84,10 @@ public class AnimalsController : MonoBehaviour
             // Parenting to the carrier makes the animal ride along with it.
             gameObject.transform.parent = col.gameObject.transform.parent.gameObject.transform;
 
-            // Each level test matches if any map's counter holds that value, whichever Map_No is
-            // current.
-            if ((EasyJoystick.animalNum == 6 && (Utilz.ins.Jun_CurrLvl == 1 || Utilz.ins.Snow_CurrLvl == 1 || Utilz.ins.Desert_CurrLvl == 1) )
-                || (EasyJoystick.animalNum == 13 && (Utilz.ins.Jun_CurrLvl == 4 || Utilz.ins.Snow_CurrLvl == 4 || Utilz.ins.Desert_CurrLvl == 4)) )
+            // Each level test reads the counter of the current map (Map_No), as Start does.
+            int currLvl = Utilz.ins.Map_No == 2 ? Utilz.ins.Snow_CurrLvl : Utilz.ins.Map_No == 3 ? Utilz.ins.Desert_CurrLvl : Utilz.ins.Jun_CurrLvl;
+            if ((EasyJoystick.animalNum == 6 && currLvl == 1)
+                || (EasyJoystick.animalNum == 13 && currLvl == 4))
             {
                 Utilz.ins.isCurrLevelCleared = true;
                 Application.LoadLevel(5);

@@ -36,9 +36,9 @@ public class RCCCameraOrbit : MonoBehaviour {
             if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Moved)
                 {
                     Vector2 touchDeltaPosition = Input.GetTouch(0).deltaPosition;
-                    // Touch 0's delta is added once per touch not over UI, so two fingers on the
-                    // scene double the turn. A 10 px drag turns x by 10 × 150 × 0.02 = 30 degrees.
-                    foreach (Touch touch in Input.touches)
+                    // Touch 0's delta is added once, while that finger is not over UI. A 10 px drag
+                    // turns x by 10 × 150 × 0.02 = 30 degrees.
+                    Touch touch = Input.GetTouch(0);
                     {
                         int id = touch.fingerId;
                         if (!EventSystem.current.IsPointerOverGameObject(id))

@@ -8,7 +8,7 @@ public class SmoothFollow : MonoBehaviour
   public float distance ;
   public float height ;
   public float damping;
-    bool temp;
+    int temp;
 
   public bool smoothRotation = true;
   public bool followBehind = true;
@@ -18,61 +18,60 @@ public class SmoothFollow : MonoBehaviour
     void LateUpdate()
     {
 
-        // Each preset applies only when temp holds the opposite of what it sets, so moving between
-        // two bands that set temp the same way keeps the earlier preset. animalNum 3, 6, 10 and 13
-        // or more keep whatever was last set.
-        if (EasyJoystick.animalNum < 1 && !temp)
+        // temp holds the preset last applied (1 to 6), so each preset applies once when its band is
+        // entered. animalNum 3, 6, 10 and 13 or more keep whatever was last set.
+        if (EasyJoystick.animalNum < 1 && temp != 1)
         {
             distance = 0.8f;
             height = 0.6f;
             damping = 25f;
             rotationDamping = 5;
-            temp = true;
+            temp = 1;
         }
 
-       else  if (EasyJoystick.animalNum >= 1 && EasyJoystick.animalNum < 3 && temp)
+       else  if (EasyJoystick.animalNum >= 1 && EasyJoystick.animalNum < 3 && temp != 2)
         {
             distance = 0.01f;
             height = 0.51f;
             damping = 150f;
             rotationDamping = 10;
-            temp = false;
+            temp = 2;
         }
 
-        else if (EasyJoystick.animalNum >= 4 && EasyJoystick.animalNum < 6 && !temp)
+        else if (EasyJoystick.animalNum >= 4 && EasyJoystick.animalNum < 6 && temp != 3)
         {
             distance = 4.49f;
             height = 4.89f;
             damping = 50f;
             rotationDamping = 5;
-            temp = true;
+            temp = 3;
         }
 
-        else if (EasyJoystick.animalNum > 6 && EasyJoystick.animalNum < 8 && !temp)
+        else if (EasyJoystick.animalNum > 6 && EasyJoystick.animalNum < 8 && temp != 4)
         {
             distance = 0.6f;
             height = 0.34f;
             damping = 25f;
             rotationDamping = 5;
-            temp = true;
+            temp = 4;
         }
 
-        else if (EasyJoystick.animalNum >= 8 && EasyJoystick.animalNum < 10 && temp)
+        else if (EasyJoystick.animalNum >= 8 && EasyJoystick.animalNum < 10 && temp != 5)
         {
             distance = 0.25f;
             height = 0.5f;
             damping = 25f;
             rotationDamping = 5;
-            temp = false;
+            temp = 5;
         }
 
-        else if (EasyJoystick.animalNum >= 11 && EasyJoystick.animalNum < 13 && !temp)
+        else if (EasyJoystick.animalNum >= 11 && EasyJoystick.animalNum < 13 && temp != 6)
         {
             distance = 0.45f;
             height = 0.35f;
             damping = 25f;
             rotationDamping = 5;
-            temp = true;
+            temp = 6;
         }
         // target needs an entry for every animalNum in use.
         Vector3 wantedPosition = target[EasyJoystick.animalNum].TransformPoint(0, height, -distance);
