@@ -73,7 +73,7 @@ public static class Host
 	static void Level()
 	{
 		Engine.Clear();
-		int number = Utilz.ins.Map_No == 2 ? Utilz.ins.Snow_CurrLvl : Utilz.ins.Map_No == 3 ? Utilz.ins.Desert_CurrLvl : Utilz.ins.Jun_CurrLvl;
+		int number = Utilz.ins.CurrLvl;
 		joystick = new GameObject("JOyStickControl");
 		joystick.AddComponent<EasyJoystick>();
 		wagon = new GameObject("wagon");

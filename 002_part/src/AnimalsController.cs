@@ -85,9 +85,8 @@ public class AnimalsController : MonoBehaviour
             gameObject.transform.parent = col.gameObject.transform.parent.gameObject.transform;
 
             // Each level test reads the counter of the current map (Map_No), as Start does.
-            int currLvl = Utilz.ins.Map_No == 2 ? Utilz.ins.Snow_CurrLvl : Utilz.ins.Map_No == 3 ? Utilz.ins.Desert_CurrLvl : Utilz.ins.Jun_CurrLvl;
-            if ((EasyJoystick.animalNum == 6 && currLvl == 1)
-                || (EasyJoystick.animalNum == 13 && currLvl == 4))
+            if ((EasyJoystick.animalNum == 6 && Utilz.ins.CurrLvl == 1)
+                || (EasyJoystick.animalNum == 13 && Utilz.ins.CurrLvl == 4))
             {
                 Utilz.ins.isCurrLevelCleared = true;
                 Application.LoadLevel(5);

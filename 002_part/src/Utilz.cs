@@ -15,6 +15,14 @@ public class Utilz
     public int TotalJungle_Lvl_Unlocked, Total_Snow_Lvl_Unlocked, Total_Desert_Lvl_Unlocked;
     public bool isCurrLevelCleared, isFromComp, isSnowLocked = true, isDesertLocked = true;
 
+    /// <summary>
+    /// The current level of the current map (Map_No 2 snow, 3 desert, else jungle).
+    /// </summary>
+    public int CurrLvl
+    {
+        get { return Map_No == 2 ? Snow_CurrLvl : Map_No == 3 ? Desert_CurrLvl : Jun_CurrLvl; }
+    }
+
     static XmlSerializer serializer = new XmlSerializer(typeof(Utilz));
 
     static string FilePath
