@@ -17,10 +17,10 @@ public class Main_Menu : MonoBehaviour
 
     bool isNextLevelLoaded = false;
     /// <summary>
-    /// i is the train carousel index and j the region carousel index, both kept within 1..3; the
-    /// objects active at scene load must match index 1 of each.
+    /// trainIndex is the train carousel index and mapIndex the region carousel index, both kept
+    /// within 1..3; the objects active at scene load must match index 1 of each.
     /// </summary>
-    int i, j;
+    int trainIndex, mapIndex;
     /// <summary>
     /// Set when the quit screen opens, so holding escape, which GetKey reports every frame, opens
     /// it and shows an ad only once; QuitGameNo clears it.
@@ -47,8 +47,8 @@ public class Main_Menu : MonoBehaviour
         BusMenu.SetActive(false);
         Select_Map.SetActive(false);
         LoadingScreen.SetActive(true);
-        i = 1;
-        j = 1;
+        trainIndex = 1;
+        mapIndex = 1;
         // At most one region's current level is nonzero; every level button below zeroes the other
         // two before setting its own.
         Utilz.ins.Jun_CurrLvl = 0;
@@ -119,19 +119,19 @@ public class Main_Menu : MonoBehaviour
     //NextGameModeSetting
     public void NextMAp()
     {
-        if (j < 3)
+        if (mapIndex < 3)
         {
-            j++;
+            mapIndex++;
         }
-        // After the increment j is 2 or 3, so only those views are handled; at the upper bound the
-        // last view is shown again.
-        if (j == 2)
+        // After the increment mapIndex is 2 or 3, so only those views are handled; at the upper
+        // bound the last view is shown again.
+        if (mapIndex == 2)
         {
             desert.SetActive(true);
             jungle.SetActive(false);
             R_des.SetActive(false);
         }
-        else if (j == 3)
+        else if (mapIndex == 3)
         {
             jungle.SetActive(false);
             desert.SetActive(false);
@@ -142,17 +142,17 @@ public class Main_Menu : MonoBehaviour
     //PrevGameModeSetting
     public void PrevMap()
     {
-        if (j > 1)
+        if (mapIndex > 1)
         {
-            j--;
+            mapIndex--;
         }
-        if (j == 1)
+        if (mapIndex == 1)
         {
             desert.SetActive(false);
             jungle.SetActive(true);
             R_des.SetActive(false);
         }
-        else if (j == 2)
+        else if (mapIndex == 2)
         {
             desert.SetActive(true);
             jungle.SetActive(false);
@@ -163,19 +163,19 @@ public class Main_Menu : MonoBehaviour
     //NextGameroom
     public void NextBus()
     {
-        if (i < 3)
+        if (trainIndex < 3)
         {
-            i++;
+            trainIndex++;
         }
-        // Carousel order is i 1 black, 2 green, 3 yellow. This index is never stored; Train_No is
-        // set only by the select buttons, which number green 1, yellow 2, black 3.
-        if (i == 2)
+        // Carousel order is trainIndex 1 black, 2 green, 3 yellow. This index is never stored;
+        // Train_No is set only by the select buttons, which number green 1, yellow 2, black 3.
+        if (trainIndex == 2)
         {
             GreenTrain.SetActive(true);
             BlackTrain.SetActive(false);
             YellowT.SetActive(false);
         }
-        else if (i == 3)
+        else if (trainIndex == 3)
         {
             GreenTrain.SetActive(false);
             BlackTrain.SetActive(false);
@@ -186,17 +186,17 @@ public class Main_Menu : MonoBehaviour
     //PrevGameroom
     public void PrevBus()
     {
-        if (i > 1)
+        if (trainIndex > 1)
         {
-            i--;
+            trainIndex--;
         }
-        if (i == 1)
+        if (trainIndex == 1)
         {
             GreenTrain.SetActive(false);
             BlackTrain.SetActive(true);
             YellowT.SetActive(false);
         }
-        else if (i == 2)
+        else if (trainIndex == 2)
         {
             GreenTrain.SetActive(true);
             BlackTrain.SetActive(false);
