@@ -8,7 +8,7 @@ public class SmoothFollow : MonoBehaviour
   public float distance ;
   public float height ;
   public float damping;
-    int temp;
+    int appliedPreset;
 
   public bool smoothRotation = true;
   public bool followBehind = true;
@@ -18,60 +18,60 @@ public class SmoothFollow : MonoBehaviour
     void LateUpdate()
     {
 
-        // temp holds the preset last applied (1 to 6), so each preset applies once when its band is
-        // entered. animalNum 3, 6, 10 and 13 or more keep whatever was last set.
-        if (EasyJoystick.animalNum < 1 && temp != 1)
+        // appliedPreset holds the preset last applied (1 to 6), so each preset applies once when its
+        // band is entered. animalNum 3, 6, 10 and 13 or more keep whatever was last set.
+        if (EasyJoystick.animalNum < 1 && appliedPreset != 1)
         {
             distance = 0.8f;
             height = 0.6f;
             damping = 25f;
             rotationDamping = 5;
-            temp = 1;
+            appliedPreset = 1;
         }
 
-       else  if (EasyJoystick.animalNum >= 1 && EasyJoystick.animalNum < 3 && temp != 2)
+       else  if (EasyJoystick.animalNum >= 1 && EasyJoystick.animalNum < 3 && appliedPreset != 2)
         {
             distance = 0.01f;
             height = 0.51f;
             damping = 150f;
             rotationDamping = 10;
-            temp = 2;
+            appliedPreset = 2;
         }
 
-        else if (EasyJoystick.animalNum >= 4 && EasyJoystick.animalNum < 6 && temp != 3)
+        else if (EasyJoystick.animalNum >= 4 && EasyJoystick.animalNum < 6 && appliedPreset != 3)
         {
             distance = 4.49f;
             height = 4.89f;
             damping = 50f;
             rotationDamping = 5;
-            temp = 3;
+            appliedPreset = 3;
         }
 
-        else if (EasyJoystick.animalNum > 6 && EasyJoystick.animalNum < 8 && temp != 4)
+        else if (EasyJoystick.animalNum > 6 && EasyJoystick.animalNum < 8 && appliedPreset != 4)
         {
             distance = 0.6f;
             height = 0.34f;
             damping = 25f;
             rotationDamping = 5;
-            temp = 4;
+            appliedPreset = 4;
         }
 
-        else if (EasyJoystick.animalNum >= 8 && EasyJoystick.animalNum < 10 && temp != 5)
+        else if (EasyJoystick.animalNum >= 8 && EasyJoystick.animalNum < 10 && appliedPreset != 5)
         {
             distance = 0.25f;
             height = 0.5f;
             damping = 25f;
             rotationDamping = 5;
-            temp = 5;
+            appliedPreset = 5;
         }
 
-        else if (EasyJoystick.animalNum >= 11 && EasyJoystick.animalNum < 13 && temp != 6)
+        else if (EasyJoystick.animalNum >= 11 && EasyJoystick.animalNum < 13 && appliedPreset != 6)
         {
             distance = 0.45f;
             height = 0.35f;
             damping = 25f;
             rotationDamping = 5;
-            temp = 6;
+            appliedPreset = 6;
         }
         // target needs an entry for every animalNum in use.
         Vector3 wantedPosition = target[EasyJoystick.animalNum].TransformPoint(0, height, -distance);
