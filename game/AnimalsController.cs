@@ -34,27 +34,27 @@ public class AnimalsController : MonoBehaviour
         {
             if (Utilz.ins.Jun_CurrLvl == 3 || Utilz.ins.Jun_CurrLvl == 6)
             {
-                StartCoroutine(leavePArent());
+                StartCoroutine(leaveParent());
             }
         }
         else if (Utilz.ins.Map_No == 2)
         {
             if (Utilz.ins.Snow_CurrLvl == 3 || Utilz.ins.Snow_CurrLvl == 6)
             {
-                StartCoroutine(leavePArent());
+                StartCoroutine(leaveParent());
             }
         }
         else if (Utilz.ins.Map_No == 3)
         {
             if (Utilz.ins.Desert_CurrLvl == 3 || Utilz.ins.Desert_CurrLvl == 6)
             {
-                StartCoroutine(leavePArent());
+                StartCoroutine(leaveParent());
             }
         }
 
     }
 
-    IEnumerator leavePArent()
+    IEnumerator leaveParent()
     {
         yield return new WaitForSeconds(0.1f);
         gameObject.transform.parent = null;
@@ -92,10 +92,10 @@ public class AnimalsController : MonoBehaviour
                 Application.LoadLevel(5);
             }
             else
-                StartCoroutine(nowCall());
+                StartCoroutine(changeAnimal());
 
-            // Set after either branch. nowCall clears it 0.29 s later, so further boogy1 entries
-            // in that window are ignored. After a level load it is never cleared.
+            // Set after either branch. changeAnimal clears it 0.29 s later, so further boogy1
+            // entries in that window are ignored. After a level load it is never cleared.
             loading = true;
         }
         // No loading check here; disabling the trigger object below keeps it from firing again.
@@ -109,18 +109,18 @@ public class AnimalsController : MonoBehaviour
                 Application.LoadLevel(5);
             }
             else
-                StartCoroutine(nowCallL3());
+                StartCoroutine(changeAnimalUnloading());
         }
     }
 
-    IEnumerator nowCallL3()
+    IEnumerator changeAnimalUnloading()
     {
         yield return new WaitForSeconds(0.19f);
         anim.SetFloat("trot", 0);
         GameManager.ins.ChangingAnimalUnloading();
     }
 
-    IEnumerator nowCall()
+    IEnumerator changeAnimal()
     {
         yield return new WaitForSeconds(0.29f);
         anim.SetFloat("trot", 0);
