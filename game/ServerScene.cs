@@ -22,12 +22,12 @@ class ChatHolder
     }
 
     // append msg
-    public virtual void AddMsg(string mss)
+    public virtual void AddMsg(string message)
     {
         // Keeps at most 25 lines by dropping the oldest before appending, so the 26th message
         // removes the first one.
         if (msgs.Count >= 25) msgs.RemoveAt(0);
-        msgs.Add(mss);
+        msgs.Add(message);
     }
 }
 
