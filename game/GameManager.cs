@@ -15,8 +15,7 @@ public class GameManager : MonoBehaviour
         ins = this;
         // The current map's level: levels 1 to 3 start at animal 0 and levels 4 to 6 at animal 7,
         // where SmoothFollow's presets line up.
-        int level = Utilz.ins.CurrLvl;
-        EasyJoystick.animalNum = level >= 4 ? 7 : 0;
+        EasyJoystick.animalNum = Utilz.ins.CurrLvl >= 4 ? 7 : 0;
         for (int n = 0; n < animals.Length; n++)
         {
             animals[n].enabled = n == EasyJoystick.animalNum;

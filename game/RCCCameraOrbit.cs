@@ -38,14 +38,10 @@ public class RCCCameraOrbit : MonoBehaviour {
                     Vector2 touchDeltaPosition = Input.GetTouch(0).deltaPosition;
                     // Touch 0's delta is added once, while that finger is not over UI. A 10 px drag
                     // turns x by 10 × 150 × 0.02 = 30 degrees.
-                    Touch touch = Input.GetTouch(0);
+                    if (!EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
                     {
-                        int id = touch.fingerId;
-                        if (!EventSystem.current.IsPointerOverGameObject(id))
-                        {
-                            x = x + touchDeltaPosition.x * xSpeed * 0.02f;
-                            y = y - touchDeltaPosition.y * ySpeed * 0.02f;
-                        }
+                        x = x + touchDeltaPosition.x * xSpeed * 0.02f;
+                        y = y - touchDeltaPosition.y * ySpeed * 0.02f;
                     }
             }
             y = ClampAngle(y, yMinLimit, yMaxLimit);
