@@ -1,4 +1,4 @@
-// The start: plays the Unity engine's part for the game's scripts. It lays out the menu and level
+// Plays the Unity engine's part for the game's scripts. It lays out the menu and level
 // scenes as their scene files would, takes one command a line on standard input, plays a frame
 // after each and prints what the player would see.
 using System;

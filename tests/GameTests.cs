@@ -10,11 +10,11 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of ../shared/JOBS.md, then the rules they rest on, through the example's scenes.
+/// One test for each thing the game does, then the rules it rests on, through the example's scenes.
 /// </summary>
-public class JobTests
+public class GameTests
 {
-	public JobTests()
+	public GameTests()
 	{
 		Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
 		Utilz.ins = null;
