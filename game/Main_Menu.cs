@@ -335,7 +335,7 @@ public class Main_Menu : MonoBehaviour
         }
     }
     //Level Selection Desert
-    IEnumerator loadLevelDesertandShowAdmob()
+    IEnumerator loadLevelDesert()
     {
         LEvelsScreen_Des.SetActive(false);
         LoadingScreen.SetActive(true);
@@ -348,7 +348,7 @@ public class Main_Menu : MonoBehaviour
         Utilz.ins.Jun_CurrLvl = 0;
         Utilz.ins.Snow_CurrLvl = 0;
         Utilz.ins.Desert_CurrLvl = 1;
-        StartCoroutine(loadLevelDesertandShowAdmob());
+        StartCoroutine(loadLevelDesert());
     }
     public void Level_Selection_d2()
     {
@@ -358,7 +358,7 @@ public class Main_Menu : MonoBehaviour
             Utilz.ins.Jun_CurrLvl = 0;
             Utilz.ins.Snow_CurrLvl = 0;
             Utilz.ins.Desert_CurrLvl = 2;
-            StartCoroutine(loadLevelDesertandShowAdmob());
+            StartCoroutine(loadLevelDesert());
         }
     }
     public void Level_Selection_d3()
@@ -368,7 +368,7 @@ public class Main_Menu : MonoBehaviour
             Utilz.ins.Desert_CurrLvl = 3;
             Utilz.ins.Jun_CurrLvl = 0;
             Utilz.ins.Snow_CurrLvl = 0;
-            StartCoroutine(loadLevelDesertandShowAdmob());
+            StartCoroutine(loadLevelDesert());
         }
     }
     public void Level_Selection_d4()
@@ -378,7 +378,7 @@ public class Main_Menu : MonoBehaviour
             Utilz.ins.Desert_CurrLvl = 4;
             Utilz.ins.Jun_CurrLvl = 0;
             Utilz.ins.Snow_CurrLvl = 0;
-            StartCoroutine(loadLevelDesertandShowAdmob());
+            StartCoroutine(loadLevelDesert());
         }
     }
     public void Level_Selection_d5()
@@ -388,7 +388,7 @@ public class Main_Menu : MonoBehaviour
             Utilz.ins.Desert_CurrLvl = 5;
             Utilz.ins.Jun_CurrLvl = 0;
             Utilz.ins.Snow_CurrLvl = 0;
-            StartCoroutine(loadLevelDesertandShowAdmob());
+            StartCoroutine(loadLevelDesert());
         }
     }
     public void Level_Selection_d6()
@@ -398,11 +398,11 @@ public class Main_Menu : MonoBehaviour
             Utilz.ins.Jun_CurrLvl = 0;
             Utilz.ins.Snow_CurrLvl = 0;
             Utilz.ins.Desert_CurrLvl = 6;
-            StartCoroutine(loadLevelDesertandShowAdmob());
+            StartCoroutine(loadLevelDesert());
         }
     }
     //Level Selection Snow
-    IEnumerator loadLevelSnowandShowAdmob()
+    IEnumerator loadLevelSnow()
     {
         LEvelsScreen_Snow.SetActive(false);
         LoadingScreen.SetActive(true);
@@ -414,7 +414,7 @@ public class Main_Menu : MonoBehaviour
         Utilz.ins.Jun_CurrLvl = 0;
         Utilz.ins.Desert_CurrLvl = 0;
         Utilz.ins.Snow_CurrLvl = 1;
-        StartCoroutine(loadLevelSnowandShowAdmob());
+        StartCoroutine(loadLevelSnow());
     }
     public void Level_Selection_S2()
     {
@@ -424,7 +424,7 @@ public class Main_Menu : MonoBehaviour
             Utilz.ins.Jun_CurrLvl = 0;
             Utilz.ins.Desert_CurrLvl = 0;
             Utilz.ins.Snow_CurrLvl = 2;
-            StartCoroutine(loadLevelSnowandShowAdmob());
+            StartCoroutine(loadLevelSnow());
         }
     }
     public void Level_Selection_S3()
@@ -434,7 +434,7 @@ public class Main_Menu : MonoBehaviour
             Utilz.ins.Snow_CurrLvl = 3;
             Utilz.ins.Jun_CurrLvl = 0;
             Utilz.ins.Desert_CurrLvl = 0;
-            StartCoroutine(loadLevelSnowandShowAdmob());
+            StartCoroutine(loadLevelSnow());
         }
     }
     public void Level_Selection_S4()
@@ -444,7 +444,7 @@ public class Main_Menu : MonoBehaviour
             Utilz.ins.Jun_CurrLvl = 0;
             Utilz.ins.Desert_CurrLvl = 0;
             Utilz.ins.Snow_CurrLvl = 4;
-            StartCoroutine(loadLevelSnowandShowAdmob());
+            StartCoroutine(loadLevelSnow());
         }
     }
     public void Level_Selection_S5()
@@ -454,7 +454,7 @@ public class Main_Menu : MonoBehaviour
             Utilz.ins.Snow_CurrLvl = 5;
             Utilz.ins.Jun_CurrLvl = 0;
             Utilz.ins.Desert_CurrLvl = 0;
-            StartCoroutine(loadLevelSnowandShowAdmob());
+            StartCoroutine(loadLevelSnow());
         }
     }
     public void Level_Selection_S6()
@@ -464,7 +464,7 @@ public class Main_Menu : MonoBehaviour
             Utilz.ins.Snow_CurrLvl = 6;
             Utilz.ins.Jun_CurrLvl = 0;
             Utilz.ins.Desert_CurrLvl = 0;
-            StartCoroutine(loadLevelSnowandShowAdmob());
+            StartCoroutine(loadLevelSnow());
         }
     }
 
